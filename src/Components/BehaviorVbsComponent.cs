@@ -1,6 +1,5 @@
 using CCI.SimplSharp.Library.Components.Common;
 using CCI.SimplSharp.Library.Components;
-using CCI.SimplSharp.Library.Components.Interfaces;
 using CCI.SimplSharp.Library.Components.Registration;
 using CCI.SimplSharp.Library.Components.EventArguments;
 

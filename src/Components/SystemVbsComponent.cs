@@ -1,8 +1,6 @@
 using CCI.SimplSharp.Library.Components;
 using CCI.SimplSharp.Library.Components.Common;
-using CCI.SimplSharp.Library.Components.Processing;
 using CCI.SimplSharp.Library.Components.Registration;
-using CCI.SimplSharp.Library.Components.Serialization;
 using CCI.SimplSharp.Library.Components.EventArguments;
 using CCI.SimplSharp.Library.Components.States;
 using GalraRel.Interfaces;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CCI.SimplSharp.Library.Components.Common;
 using CCI.SimplSharp.Library.Components.Registration;
-using CCI.SimplSharp.Library.Components.Subscription;
 using CCI.SimplSharp.Library.Components.States;
 using CCI.SimplSharp.Library.Components.EventArguments;
 using GalraRel.EventArguments;
