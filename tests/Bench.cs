@@ -44,12 +44,13 @@ namespace GalraRel.Tests
         }
 
         /// <summary>
-        /// Connects and waits until the processor reports every component initialized.
+        /// Connects, waits until the processor reports every component initialized and returns the
+        /// events that came before.
         /// </summary>
-        public void Connect()
+        public List<string> Connect()
         {
             Processor.Connect();
-            Expect("initialized=1");
+            return Expect("initialized=1");
         }
 
         /// <summary>

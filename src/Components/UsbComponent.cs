@@ -62,6 +62,9 @@ namespace GalraRel.Components
             usbConnectionStatusState.OnProcessUpdate += new AnalogEventHandler(usbConnectionStatusState_OnProcessUpdate);
             usbCallStatusState.OnProcessUpdate += new AnalogEventHandler(usbCallStatusState_OnProcessUpdate);
 
+            myStates.Add(usbConnectionStatusState);
+            myStates.Add(usbCallStatusState);
+
             Ready = false;
         }
 
@@ -160,7 +163,7 @@ namespace GalraRel.Components
         }
 
         /// <summary>
-        /// True only when every state in myStates is initialized; an empty list gives true.
+        /// True only when both USB states in myStates are initialized.
         /// </summary>
         bool IInitialize.IsInitialized()
         {
