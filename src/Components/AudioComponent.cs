@@ -118,9 +118,11 @@ namespace GalraRel.Components
         {
 
             // A tick that overlaps LoudspeakerVolumeStop can find repeatCommand already cleared,
-            // and then sends nothing.
-            if (repeatCommand != null)
-                listener.Enqueue(this, repeatCommand, QueuePriorities.Low);
+            // and then sends nothing. The field is read once, so a stop between check and send
+            // cannot queue null.
+            Request command = repeatCommand;
+            if (command != null)
+                listener.Enqueue(this, command, QueuePriorities.Low);
         }
 
         #endregion

@@ -66,10 +66,12 @@ namespace GalraRel.Protocol_Support
                     }
                     // Also reached when data is empty.
                     this.errorCode = 0xE000;
+                    isError = false;
 
                 }
                 catch (FormatException)
                 {
+                    isError = false;
                     // One character gives two big-endian bytes. For example, U+E003 gives bytes E0
                     // 03, so test = 0xE003 = 57347, which maps to VALUE_ERROR.
                     byte[] bytes = Encoding.BigEndianUnicode.GetBytes(strTest);
@@ -89,8 +91,6 @@ namespace GalraRel.Protocol_Support
                             this.errorCode = test;
                             if (test > 57344)
                             {
-                                // isError is never cleared by Parse, so it stays true for this
-                                // instance.
                                 isError = true;
                             }
                         }
