@@ -237,15 +237,15 @@ namespace GalraRel.Components
                 string id = response.Data[c].ElementAt(0).Key;
                 string value = response.Data[c].ElementAt(0).Value;
 
-                if (id == (string)CommandId.Audio_MicMute)
+                if (id == CommandId.Audio_MicMute)
                 {
                     this.microphoneMuteState.UpdateState(value);
                 }
-                else if (id == (string)CommandId.Audio_LoudspeakerMute)
+                else if (id == CommandId.Audio_LoudspeakerMute)
                 {
                     this.loudspeakerMuteState.UpdateState(value);
                 }
-                else if (id == (string)CommandId.Audio_LoudspeakerVolume)
+                else if (id == CommandId.Audio_LoudspeakerVolume)
                 {
                     this.loudspeakerLevelState.UpdateState(value);
                 }

@@ -133,9 +133,7 @@ namespace GalraRel.Components
 		}
 		private void onMovementTimerElapsed( object userState )
 		{
-			Object o = (Object)userState;
-
-			if(o is Request )
+			if(userState is Request )
 				listener.Enqueue(this, (Request)userState );
 		}
 		#endregion
@@ -281,12 +279,12 @@ namespace GalraRel.Components
 				String key = response.Data[bdt].ElementAt(0).Key;
 				String value = response.Data[bdt].ElementAt(0).Value;
 
-				if (key == (string)CommandId.Camera_Pan) cameraActivePanState.UpdateState(value);
-				else if (key == (string)CommandId.Camera_Tilt) cameraActiveTiltState.UpdateState(value);
-				else if (key == (string)CommandId.Camera_Zoom) cameraActiveZoomState.UpdateState(value);
-				else if (key == (string)CommandId.Camera_ActivePeset) cameraActivePreset.UpdateState(value);
-				else if (key == (string)CommandId.Camera_State) cameraState.UpdateState(value);
-				else if (key == (string)CommandId.Camera_SavePresetHome)
+				if (key == CommandId.Camera_Pan) cameraActivePanState.UpdateState(value);
+				else if (key == CommandId.Camera_Tilt) cameraActiveTiltState.UpdateState(value);
+				else if (key == CommandId.Camera_Zoom) cameraActiveZoomState.UpdateState(value);
+				else if (key == CommandId.Camera_ActivePeset) cameraActivePreset.UpdateState(value);
+				else if (key == CommandId.Camera_State) cameraState.UpdateState(value);
+				else if (key == CommandId.Camera_SavePresetHome)
 				{
 					// Save mode is cleared before the preset call, so a reported save causes a
 					// recall and apply of that preset rather than another save.
@@ -294,13 +292,13 @@ namespace GalraRel.Components
 					cameraPresetSaved.UpdateState("0");
 					CameraHomePreset();
 				}
-				else if (key == (string)CommandId.Camera_SavePresetFirst)
+				else if (key == CommandId.Camera_SavePresetFirst)
 				{
 					savePreset = false;
 					cameraPresetSaved.UpdateState("0");
 					CameraPresetFirst();
 				}
-				else if (key == (string)CommandId.Camera_SavePresetSecond)
+				else if (key == CommandId.Camera_SavePresetSecond)
 				{
 					savePreset = false;
 					cameraPresetSaved.UpdateState("0");
@@ -309,7 +307,7 @@ namespace GalraRel.Components
 			}
 		}
 
-		IProcessor<Request> IComponent<Request, Response>.Processor { get { return (IProcessor<Request>)this.listener; } }
+		IProcessor<Request> IComponent<Request, Response>.Processor { get { return this.listener; } }
 		void IResponseHandler<Request, Response>.ProcessResponse(Response response, Request request)
 		{
 		}

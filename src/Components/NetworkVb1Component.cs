@@ -122,17 +122,17 @@ namespace GalraRel.Components
                         tmpValue = response.Data[dataFlag].ElementAt(0).Value;
 
                 /// ethernetStateState process update
-                if (tmpType == (string)CommandId.Network_State)
+                if (tmpType == CommandId.Network_State)
                 {
                     ethernetStateState.UpdateState(tmpValue);
                 }
                 /// ethernetIpState process update
-                else if (tmpType == (string)CommandId.Network_Ip)
+                else if (tmpType == CommandId.Network_Ip)
                 {
                     ethernetIpState.UpdateState(tmpValue);
                 }
                 /// ethernetMacState process update
-                else if (tmpType == (string)CommandId.Network_Mac)
+                else if (tmpType == CommandId.Network_Mac)
                 {
                     ethernetMacState.UpdateState(tmpValue);
                 }

@@ -122,17 +122,17 @@ namespace GalraRel.Components
                         tmpValue = response.Data[dataFlag].ElementAt(0).Value;
 
                 /// wifiStateState process update
-                if (tmpType == (string)CommandId.Wifi_State)
+                if (tmpType == CommandId.Wifi_State)
                 {
                     wifiStateState.UpdateState(tmpValue);
                 }
                 /// wifiIpState process update
-                else if (tmpType == (string)CommandId.Wifi_Ip)
+                else if (tmpType == CommandId.Wifi_Ip)
                 {
                     wifiIpState.UpdateState(tmpValue);
                 }
                 /// wifiMacState process update
-                else if (tmpType == (string)CommandId.Wifi_Mac)
+                else if (tmpType == CommandId.Wifi_Mac)
                 {
                     wifiMacState.UpdateState(tmpValue);
                 }

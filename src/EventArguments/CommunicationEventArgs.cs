@@ -8,6 +8,6 @@ namespace GalraRel.EventArguments
         /// The parameterless form carries a payload of 0.
         /// </summary>
         public CommunicationEventArgs() : base(0) {}
-        public CommunicationEventArgs(ushort payload) : base((ushort)payload) { }        
+        public CommunicationEventArgs(ushort payload) : base(payload) { }        
     }    
 }

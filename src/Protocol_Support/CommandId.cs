@@ -179,8 +179,7 @@ namespace GalraRel.Protocol_Support
         {
             // Strings that are not registered become Invalid rather than null, so comparisons
             // against Invalid stay safe.
-            CommandId gmt = FindCommandId(Id);
-            return (gmt);
+            return FindCommandId(Id);
         }
         #endregion
     }

@@ -47,7 +47,6 @@ namespace GalraRel.Protocol_Support
         {
             try
             {
-                int value = 0;
                 int test = 0;
                 string strTest = "";
 
@@ -61,7 +60,7 @@ namespace GalraRel.Protocol_Support
                             strTest = e[key];
                             // The first non-numeric value stops the loop. strTest then holds that
                             // value for the catch.
-                            value = Int32.Parse(strTest);
+                            Int32.Parse(strTest);
                         }
                     }
                     // Also reached when data is empty.

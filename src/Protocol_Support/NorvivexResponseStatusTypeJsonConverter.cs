@@ -20,9 +20,7 @@ namespace GalraRel.Protocol_Support
                     int StatusValue = b[1] << 8 | b[0];
 
                     // The cast does not check that the value is a defined member.
-                    NorvivexResponseStatusType statusType = (NorvivexResponseStatusType)StatusValue;
-
-                    return (statusType);
+                    return (NorvivexResponseStatusType)StatusValue;
                 }
             }
             catch

@@ -33,9 +33,9 @@ namespace GalraRel.Protocol_Support
       if (Data.ContainsKey(NorvivexDataType.system) == true)
       {
 
-        if (Data[NorvivexDataType.system].ContainsKey((string)CommandId.System_Model) == true)
+        if (Data[NorvivexDataType.system].ContainsKey(CommandId.System_Model) == true)
         {
-          string resp = Data[NorvivexDataType.system][(string)CommandId.System_Model];
+          string resp = Data[NorvivexDataType.system][CommandId.System_Model];
 
           // The match is exact and case-sensitive, so any other text, including "VB1", maps to
           // Unknown.
