@@ -175,7 +175,7 @@ namespace GalraRel
                 DataParser parser = new DataParser(response.Data);
                 if (parser.IsError)
                 {
-                    Debug(parser.GetErrorDescrption() + ": " + line);
+                    Debug(parser.GetErrorDescription() + ": " + line);
                     return;
                 }
 

@@ -30,17 +30,17 @@ namespace GalraRel.Tests
         [Fact]
         public void DataParserReadsErrorCharacters()
         {
-            Assert.Equal("UNDEFINED_ERROR", new DataParser().GetErrorDescrption());
+            Assert.Equal("UNDEFINED_ERROR", new DataParser().GetErrorDescription());
 
             Assert.False(Parse("1").IsError);
-            Assert.Equal("OK", Parse("1").GetErrorDescrption());
+            Assert.Equal("OK", Parse("1").GetErrorDescription());
             Assert.False(Parse("Room 12").IsError);
             Assert.False(Parse("\uE000").IsError);
 
             Assert.True(Parse("\uE001").IsError);
-            Assert.Equal("ID_ERROR", Parse("\uE001").GetErrorDescrption());
-            Assert.Equal("VALUE_ERROR", Parse("\uE003").GetErrorDescrption());
-            Assert.Equal("PERMISSION_ERROR", Parse("\uE006").GetErrorDescrption());
+            Assert.Equal("ID_ERROR", Parse("\uE001").GetErrorDescription());
+            Assert.Equal("VALUE_ERROR", Parse("\uE003").GetErrorDescription());
+            Assert.Equal("PERMISSION_ERROR", Parse("\uE006").GetErrorDescription());
             Assert.False(Parse("\uE007").IsError);
         }
 

@@ -155,7 +155,7 @@ namespace GalraRel.Components
         /// </summary>
         void IComponent.GetInitialized()
         {
-            listener.Enqueue(this, NorvivexVB1Protocol.getAutofrmaing(), QueuePriorities.MEDIUM);
+            listener.Enqueue(this, NorvivexVB1Protocol.getAutoframing(), QueuePriorities.MEDIUM);
             // The subscription is queued at HIGH priority and the one-off read at MEDIUM.
             listener.Enqueue(this, NorvivexVB1Protocol.subscribeAutoframing(), QueuePriorities.HIGH);
         }

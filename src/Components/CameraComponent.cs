@@ -62,7 +62,7 @@ namespace GalraRel.Components
 
 			cameraActivePanState.OnProcessUpdate += new SignedAnalogEventHandler(cameraActivePanState_OnProcessUpdate);
 			cameraActiveTiltState.OnProcessUpdate += new SignedAnalogEventHandler(cameraActiveTiltState_OnProcessUpdate);
-			cameraActiveZoomState.OnProcessUpdate += new AnalogEventHandler(camaeraActiveZoomState_OnProcessUpdate);
+			cameraActiveZoomState.OnProcessUpdate += new AnalogEventHandler(cameraActiveZoomState_OnProcessUpdate);
 			cameraActivePreset.OnProcessUpdate += new AnalogEventHandler(cameraActivePreset_OnProcessUpdate);
 			cameraPresetSaved.OnProcessUpdate += new AnalogEventHandler(cameraPresetSaved_OnProcessUpdate);
 			cameraState.OnProcessUpdate += new StringEventHandler(cameraState_OnProcessUpdate);
@@ -88,7 +88,7 @@ namespace GalraRel.Components
 		{
 			if (OnCameraActiveTiltState != null) OnCameraActiveTiltState(this, new Int16EventArgs(args.Payload));
 		}
-		private void camaeraActiveZoomState_OnProcessUpdate(Object sender, AnalogEventArgs args)
+		private void cameraActiveZoomState_OnProcessUpdate(Object sender, AnalogEventArgs args)
 		{
 			if (OnCameraActiveZoomState != null) OnCameraActiveZoomState(this, new UInt16EventArgs(args.Payload));
 		}
@@ -282,7 +282,7 @@ namespace GalraRel.Components
 				if (key == CommandId.Camera_Pan) cameraActivePanState.UpdateState(value);
 				else if (key == CommandId.Camera_Tilt) cameraActiveTiltState.UpdateState(value);
 				else if (key == CommandId.Camera_Zoom) cameraActiveZoomState.UpdateState(value);
-				else if (key == CommandId.Camera_ActivePeset) cameraActivePreset.UpdateState(value);
+				else if (key == CommandId.Camera_ActivePreset) cameraActivePreset.UpdateState(value);
 				else if (key == CommandId.Camera_State) cameraState.UpdateState(value);
 				else if (key == CommandId.Camera_SavePresetHome)
 				{

@@ -118,23 +118,23 @@ namespace GalraRel.Components
             {
                 // Only the first entry under the network key is read; its key says which value it
                 // carries, and a key matching none of the three changes nothing.
-                string tmpType = response.Data[dataFlag].ElementAt(0).Key,
-                        tmpValue = response.Data[dataFlag].ElementAt(0).Value;
+                string id = response.Data[dataFlag].ElementAt(0).Key,
+                        value = response.Data[dataFlag].ElementAt(0).Value;
 
                 /// ethernetStateState process update
-                if (tmpType == CommandId.Network_State)
+                if (id == CommandId.Network_State)
                 {
-                    ethernetStateState.UpdateState(tmpValue);
+                    ethernetStateState.UpdateState(value);
                 }
                 /// ethernetIpState process update
-                else if (tmpType == CommandId.Network_Ip)
+                else if (id == CommandId.Network_Ip)
                 {
-                    ethernetIpState.UpdateState(tmpValue);
+                    ethernetIpState.UpdateState(value);
                 }
                 /// ethernetMacState process update
-                else if (tmpType == CommandId.Network_Mac)
+                else if (id == CommandId.Network_Mac)
                 {
-                    ethernetMacState.UpdateState(tmpValue);
+                    ethernetMacState.UpdateState(value);
                 }
             }
         }

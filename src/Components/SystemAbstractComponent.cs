@@ -111,7 +111,7 @@ namespace GalraRel.Components
         /// <summary>
         /// Instance declaration of the READY response state component
         /// </summary>
-        private AnalogComponentState onDeviceReadyState = null;
+        private AnalogComponentState deviceReadyState = null;
 
         /// <summary>
         /// The base constructor runs before the body of a subclass constructor, so the list already
@@ -128,7 +128,7 @@ namespace GalraRel.Components
             deviceFloorState = new StringComponentState();
             deviceRoomState = new StringComponentState();
             serialNumberState = new StringComponentState();
-            onDeviceReadyState = new AnalogComponentState();
+            deviceReadyState = new AnalogComponentState();
 
             firmwareState.OnProcessUpdate += new StringEventHandler(firmwareState_OnProcessUpdate);
             deviceNameState.OnProcessUpdate += new StringEventHandler(deviceNameState_OnProcessUpdate);
@@ -136,13 +136,13 @@ namespace GalraRel.Components
             deviceFloorState.OnProcessUpdate += new StringEventHandler(deviceFloorState_OnProcessUpdate);
             deviceRoomState.OnProcessUpdate += new StringEventHandler(deviceRoomState_OnProcessUpdate);
             serialNumberState.OnProcessUpdate += new StringEventHandler(serialNumber_OnProcessUpdate);
-            onDeviceReadyState.OnProcessUpdate += new AnalogEventHandler(onDeviceReadyState_OnProcessUpdate);
+            deviceReadyState.OnProcessUpdate += new AnalogEventHandler(deviceReadyState_OnProcessUpdate);
 
             // Only firmware, serial and ready are tracked for initialization. Name, building,
             // floor and room states are updated and raise events but never block IsInitialized.
             myStates.Add(firmwareState);
             myStates.Add(serialNumberState);
-            myStates.Add(onDeviceReadyState);
+            myStates.Add(deviceReadyState);
             Ready = false;
         }
         #region State Process Handlers
@@ -209,7 +209,7 @@ namespace GalraRel.Components
         /// <summary>
         /// Process the READY response
         /// </summary>
-        private void onDeviceReadyState_OnProcessUpdate(object sender, AnalogEventArgs args)
+        private void deviceReadyState_OnProcessUpdate(object sender, AnalogEventArgs args)
         {
             if (OnDeviceReadyState != null)
                 OnDeviceReadyState(this, new UshortEventArgs(args.Payload));
@@ -269,7 +269,7 @@ namespace GalraRel.Components
                     else if (commandId == CommandId.System_Room)
                         deviceRoomState.UpdateState(payload);
                     else if (commandId == CommandId.System_Ready)
-                        onDeviceReadyState.UpdateState(payload);
+                        deviceReadyState.UpdateState(payload);
                 }
             }
         }

@@ -118,23 +118,23 @@ namespace GalraRel.Components
             {
                 // Only the first entry under the wifi key is read; its key says which value it
                 // carries, and a key matching none of the three changes nothing.
-                string tmpType = response.Data[dataFlag].ElementAt(0).Key,
-                        tmpValue = response.Data[dataFlag].ElementAt(0).Value;
+                string id = response.Data[dataFlag].ElementAt(0).Key,
+                        value = response.Data[dataFlag].ElementAt(0).Value;
 
                 /// wifiStateState process update
-                if (tmpType == CommandId.Wifi_State)
+                if (id == CommandId.Wifi_State)
                 {
-                    wifiStateState.UpdateState(tmpValue);
+                    wifiStateState.UpdateState(value);
                 }
                 /// wifiIpState process update
-                else if (tmpType == CommandId.Wifi_Ip)
+                else if (id == CommandId.Wifi_Ip)
                 {
-                    wifiIpState.UpdateState(tmpValue);
+                    wifiIpState.UpdateState(value);
                 }
                 /// wifiMacState process update
-                else if (tmpType == CommandId.Wifi_Mac)
+                else if (id == CommandId.Wifi_Mac)
                 {
-                    wifiMacState.UpdateState(tmpValue);
+                    wifiMacState.UpdateState(value);
                 }
             }
         }

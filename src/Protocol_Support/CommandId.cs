@@ -86,7 +86,7 @@ namespace GalraRel.Protocol_Support
         public static CommandId Camera_SavePresetFirst = new CommandId("17");
         public static CommandId Camera_SavePresetSecond = new CommandId("18");
         public static CommandId Camera_ApplyActivePreset = new CommandId("0F");
-        public static CommandId Camera_ActivePeset = new CommandId("13");
+        public static CommandId Camera_ActivePreset = new CommandId("13");
         public static CommandId Camera_State = new CommandId("60");
         public static CommandId Autoframing_State = new CommandId("19");
         #endregion

@@ -26,7 +26,7 @@ namespace GalraRel.Protocol_Support
 
         private bool isError = false;
         /// <summary>
-        /// Stays -1 until Parse sets it, so GetErrorDescrption returns UNDEFINED_ERROR before that.
+        /// Stays -1 until Parse sets it, so GetErrorDescription returns UNDEFINED_ERROR before that.
         /// Null data is logged by the outer catch and leaves the code unchanged.
         /// </summary>
         private int errorCode = -1;
@@ -47,8 +47,8 @@ namespace GalraRel.Protocol_Support
         {
             try
             {
-                int test = 0;
-                string strTest = "";
+                int code = 0;
+                string value = "";
 
                 try
                 {
@@ -57,10 +57,10 @@ namespace GalraRel.Protocol_Support
                     {
                         foreach (string key in e.Keys)
                         {
-                            strTest = e[key];
-                            // The first non-numeric value stops the loop. strTest then holds that
-                            // value for the catch.
-                            Int32.Parse(strTest);
+                            value = e[key];
+                            // The first non-numeric value stops the loop, and value then holds it
+                            // for the catch.
+                            Int32.Parse(value);
                         }
                     }
                     // Also reached when data is empty.
@@ -72,23 +72,23 @@ namespace GalraRel.Protocol_Support
                 {
                     isError = false;
                     // One character gives two big-endian bytes. For example, U+E003 gives bytes E0
-                    // 03, so test = 0xE003 = 57347, which maps to VALUE_ERROR.
-                    byte[] bytes = Encoding.BigEndianUnicode.GetBytes(strTest);
+                    // 03, so code = 0xE003 = 57347, which maps to VALUE_ERROR.
+                    byte[] bytes = Encoding.BigEndianUnicode.GetBytes(value);
 
                     if (bytes.Length == 2)
                     {
                         for (int i = 0; i < bytes.Length; i++)
                         {
-                            test <<= 8;
-                            test |= bytes[i];
+                            code <<= 8;
+                            code |= bytes[i];
                         }
 
                         // 57344 to 57350 is 0xE000 to 0xE006. 0xE000 is OK, so it does not set
                         // isError.
-                        if (test >= 57344 && test <= 57350)
+                        if (code >= 57344 && code <= 57350)
                         {
-                            this.errorCode = test;
-                            if (test > 57344)
+                            this.errorCode = code;
+                            if (code > 57344)
                             {
                                 isError = true;
                             }
@@ -116,7 +116,7 @@ namespace GalraRel.Protocol_Support
         /// <summary>
         /// Any other code, including -1, falls through to UNDEFINED_ERROR.
         /// </summary>
-        public string GetErrorDescrption()
+        public string GetErrorDescription()
         {
             try
             {

@@ -398,10 +398,9 @@ namespace GalraRel.Protocol_Support {
         #region Autoframing Requests
         
         /// <summary>
-        /// Reads the autoframing state. The method name is kept as spelled because callers bind to
-        /// it.
+        /// Reads the autoframing state.
         /// </summary>
-        internal static Request getAutofrmaing()
+        internal static Request getAutoframing()
         {
             return retrieve(NorvivexDataType.autoframing, CommandId.Autoframing_State);
         }
@@ -564,12 +563,12 @@ namespace GalraRel.Protocol_Support {
 
         internal static Request getCameraActivePreset()
         {
-            return retrieve(NorvivexDataType.camera, CommandId.Camera_ActivePeset);
+            return retrieve(NorvivexDataType.camera, CommandId.Camera_ActivePreset);
         }
 
         internal static Request subscribeCameraActivePreset()
         {
-            return subscribe(NorvivexDataType.camera, CommandId.Camera_ActivePeset);
+            return subscribe(NorvivexDataType.camera, CommandId.Camera_ActivePreset);
         }
 
         internal static Request getCameraState()
@@ -620,7 +619,7 @@ namespace GalraRel.Protocol_Support {
         /// </summary>
         internal static Request setCameraPresetRecall(short preset)
         {
-            return update(NorvivexDataType.camera, CommandId.Camera_ActivePeset, preset);
+            return update(NorvivexDataType.camera, CommandId.Camera_ActivePreset, preset);
         }
 
         /// <summary>
