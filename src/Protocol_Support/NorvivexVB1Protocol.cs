@@ -258,15 +258,13 @@ namespace GalraRel.Protocol_Support {
         
         internal static Request heartbeat()
         {
-            // The heartbeat is a plain retrieve on the system type using the literal command id
-            // "10" instead of a CommandId constant. If CommandId changes, this id will not follow
-            // it.
+            // The heartbeat is a plain retrieve of the serial number on the system type.
             var request = new Request();
             request.Action = NorvivexRequestActionType.retrieve;
             request.Id = String.Empty;
             var CmdIdRequest = new CommandIdRequest();
             request.Data.Add(NorvivexDataType.system, CmdIdRequest);
-            CmdIdRequest.Add("10", String.Empty);
+            CmdIdRequest.Add(CommandId.System_SerialNumber, String.Empty);
 
             return request;   
         }
